@@ -1,0 +1,95 @@
+using System.Drawing;
+
+namespace BinaryClock
+{
+	/// <summary>
+	/// Holds the settings from config.xml. The constructor defaults apply until a setter replaces
+	/// them.
+	/// </summary>
+	class Config
+	{
+		string backGroung;
+        Color color;
+		int width;
+		bool bold;
+		float fontSize;
+		bool correct;
+    
+		public Config()
+		{
+			backGroung = null;
+			color = Color.White;
+			bold = false;
+			width = 3;
+			fontSize = 12;
+		}
+
+		public void CheckConfig()
+		{
+			// correct is only ever set to true, never reset.
+			if(width != 0 && fontSize != 0)
+				correct = true;
+		}
+
+		public bool Status()
+		{
+			return correct;
+		}
+
+		public void SetColor(string color)
+		{
+			// The hex text is read as a 32-bit AARRGGBB value, so "FFFF0000" is opaque red.
+			this.color = Color.FromArgb(int.Parse(color,System.Globalization.NumberStyles.HexNumber));
+		}
+
+		public void SetBackGroung(string backGroud)
+		{
+			backGroung = backGroud;
+		}
+
+		public string GetBackGround()
+		{
+			return backGroung;
+		}
+
+		public Color GetColor()
+		{
+			return color;
+		}
+		
+		public void SetWidth(string width)
+		{
+			this.width = int.Parse(width);
+		}
+		
+		public int GetWidth()
+		{
+			return width;
+		}
+
+		public void SetBold(string bold)
+		{
+			// Only the exact lowercase text "bold" selects bold.
+			if(bold == "bold")
+				this.bold = true;
+			else
+				this.bold = false;
+		}
+
+		public bool GetBold()
+		{
+			return bold;
+		}
+
+		public void SetFontSize(string fontSize)
+		{
+			this.fontSize =  float.Parse(fontSize);
+		}
+
+		public float GetFontSize()
+		{
+			return fontSize;
+		}
+		
+	}
+}

@@ -1,0 +1,53 @@
+using System.ComponentModel;
+using System.Globalization;
+using System.Resources;
+
+namespace BinaryClock.Properties
+{
+    /// <summary>
+    /// A strongly-typed resource class, for looking up localized strings, etc.
+    /// </summary>
+    internal class Resources
+    {
+        private static ResourceManager _resMgr;
+        private static CultureInfo _resCulture;
+
+        internal Resources()
+        {
+        }
+
+        /// <summary>
+        /// Returns the cached ResourceManager instance used by this class.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        public static ResourceManager ResourceManager
+        {
+            get
+            {
+                if(_resMgr == null)
+                {
+                    ResourceManager temp = new ResourceManager("BinaryClock.Properties.Resources", typeof(Resources).Assembly);
+                    _resMgr = temp;
+                }
+                return _resMgr;
+            }
+        }
+
+        /// <summary>
+        /// Overrides the current thread's CurrentUICulture property for all
+        /// resource lookups using this strongly typed resource class.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        public static CultureInfo Culture
+        {
+            get
+            {
+                return _resCulture;
+            }
+            set
+            {
+                _resCulture = value;
+            }
+        }
+    }
+}
