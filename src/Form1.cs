@@ -59,13 +59,13 @@ namespace BinaryClock
             vPosition = new int[]{74, 160, 246, 332, 418, 504};// 6 bits in vertical direction
 
             //Load configuration file
-            string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             // The config has to load first, because the background, brush, pen and font below all
             // read from it.
-            LoadConfig(dir + "\\config.xml");
+            LoadConfig(Path.Combine(dir, "config.xml"));
 
             //Inicialize background image
-            bachgroundImage = new Bitmap(dir + "\\" + config.GetBackGround());
+            bachgroundImage = new Bitmap(Path.Combine(dir, config.GetBackGround()));
 
             //Inicialize graphics
             brush = new SolidBrush(config.GetColor());
@@ -78,6 +78,8 @@ namespace BinaryClock
             // not read again.
             config = null;
             dir = null;
+            // Started only now, so that no tick draws before the background, brush, pen and font exist.
+            timerTime.Enabled = true;
         }
 
         //Load configuraction file and save configuration into objecr
@@ -109,7 +111,7 @@ namespace BinaryClock
             {
                 MessageBox.Show("Invalid configuration file. Application will be terminated."
                     ,"Error",MessageBoxButtons.OK,MessageBoxIcon.Exclamation,MessageBoxDefaultButton.Button1);
-                Dispose();
+                Environment.Exit(1);
             }
         }
 
@@ -319,7 +321,8 @@ namespace BinaryClock
             this.contextMenu = new System.Windows.Forms.ContextMenu();
             this.menuItemPause = new System.Windows.Forms.MenuItem();
             this.menuItemExit = new System.Windows.Forms.MenuItem();
-            this.timerTime = new System.Windows.Forms.Timer();
+            this.components = new System.ComponentModel.Container();
+            this.timerTime = new System.Windows.Forms.Timer(this.components);
             this.SuspendLayout();
             // 
             // contextMenu
@@ -339,7 +342,6 @@ namespace BinaryClock
 
 
             // Timer pro aktualizaci zobrazeni casu
-            this.timerTime.Enabled = true;
             // Interval aktualizace 1 sekunda
             this.timerTime.Interval = 1000;
             this.timerTime.Tick += new System.EventHandler(this.timerTime_Tick);
