@@ -11,9 +11,9 @@ namespace BinaryClock.Tests
 {
     public class Form1Tests
     {
-        static object Field(object form, string name)
+        static FieldInfo Field(string name)
         {
-            return typeof(Form1).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+            return typeof(Form1).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
         }
 
         static object Call(object form, string name, params object[] args)
@@ -57,7 +57,7 @@ namespace BinaryClock.Tests
             {
                 text = form.Text;
                 visible = form.Visible;
-                pen = (Pen)Field(form, "pen");
+                pen = (Pen)Field("pen").GetValue(form);
                 form.Close();
             }));
             Assert.Equal("Binary Clock 2.0", text);
@@ -73,7 +73,7 @@ namespace BinaryClock.Tests
             Assert.True(RunMain(delegate(Form1 form)
             {
                 shown = form;
-                ((MenuItem)Field(form, "menuItemExit")).PerformClick();
+                ((MenuItem)Field("menuItemExit").GetValue(form)).PerformClick();
             }));
             Assert.True(shown.IsDisposed);
         }
@@ -86,11 +86,11 @@ namespace BinaryClock.Tests
             {
                 Call(form, "timerTime_Tick", form, EventArgs.Empty);
                 string shown = string.Format("{0:00}:{1:00}:{2:00}",
-                    Convert.ToInt32((string)Field(form, "hour"), 2),
-                    Convert.ToInt32((string)Field(form, "minute"), 2),
-                    Convert.ToInt32((string)Field(form, "second"), 2));
-                Assert.Equal((string)Field(form, "time"), shown);
-                Assert.Equal(DateTime.Now.ToLongDateString(), (string)Field(form, "date"));
+                    Convert.ToInt32((string)Field("hour").GetValue(form), 2),
+                    Convert.ToInt32((string)Field("minute").GetValue(form), 2),
+                    Convert.ToInt32((string)Field("second").GetValue(form), 2));
+                Assert.Equal((string)Field("time").GetValue(form), shown);
+                Assert.Equal(DateTime.Now.ToLongDateString(), (string)Field("date").GetValue(form));
             }
         }
 
@@ -103,15 +103,15 @@ namespace BinaryClock.Tests
             {
                 g.Clear(Color.Black);
                 string[] columns = { "000000", "001011", "001101" };
-                typeof(Form1).GetField("hour", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, columns[0]);
-                typeof(Form1).GetField("minute", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, columns[1]);
-                typeof(Form1).GetField("second", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, columns[2]);
+                Field("hour").SetValue(form, columns[0]);
+                Field("minute").SetValue(form, columns[1]);
+                Field("second").SetValue(form, columns[2]);
                 Call(form, "DrawHour", g);
                 Call(form, "DrawMinute", g);
                 Call(form, "DrawSecond", g);
 
                 int[] x = { 76, 210, 344 };
-                int[] y = (int[])Field(form, "vPosition");
+                int[] y = (int[])Field("vPosition").GetValue(form);
                 for(int c = 0; c < 3; c++)
                 {
                     string drawn = "";
@@ -136,14 +136,14 @@ namespace BinaryClock.Tests
                     + "<FontSize>20</FontSize><Width>5</Width><BackGroung>other.png</BackGroung></config>");
                 using(Form1 form = new Form1())
                 {
-                    Font font = (Font)Field(form, "font");
-                    Pen pen = (Pen)Field(form, "pen");
+                    Font font = (Font)Field("font").GetValue(form);
+                    Pen pen = (Pen)Field("pen").GetValue(form);
                     Assert.True(font.Bold);
                     Assert.Equal(20, font.Size);
                     Assert.Equal(5, pen.Width);
                     Assert.Equal(Color.Red.ToArgb(), pen.Color.ToArgb());
-                    Assert.Equal(Color.Red.ToArgb(), ((SolidBrush)Field(form, "brush")).Color.ToArgb());
-                    Assert.Equal(7, ((Image)Field(form, "bachgroundImage")).Width);
+                    Assert.Equal(Color.Red.ToArgb(), ((SolidBrush)Field("brush").GetValue(form)).Color.ToArgb());
+                    Assert.Equal(7, ((Image)Field("bachgroundImage").GetValue(form)).Width);
                 }
             }
             finally
@@ -158,8 +158,8 @@ namespace BinaryClock.Tests
         {
             using(Form1 form = new Form1())
             {
-                System.Windows.Forms.Timer timer = (System.Windows.Forms.Timer)Field(form, "timerTime");
-                MenuItem pause = (MenuItem)Field(form, "menuItemPause");
+                System.Windows.Forms.Timer timer = (System.Windows.Forms.Timer)Field("timerTime").GetValue(form);
+                MenuItem pause = (MenuItem)Field("menuItemPause").GetValue(form);
                 Assert.True(timer.Enabled);
                 pause.PerformClick();
                 Assert.False(timer.Enabled);
