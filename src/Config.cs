@@ -4,7 +4,7 @@ namespace BinaryClock
 {
 	/// <summary>
 	/// Holds the settings from config.xml. The constructor defaults apply until a setter replaces
-	/// them.
+	/// them. A null value, which readConfig gives for a missing element or file, replaces nothing.
 	/// </summary>
 	class Config
 	{
@@ -27,7 +27,7 @@ namespace BinaryClock
 		public void CheckConfig()
 		{
 			// correct is only ever set to true, never reset.
-			if(width != 0 && fontSize != 0)
+			if(width != 0 && fontSize != 0 && backGroung != null)
 				correct = true;
 		}
 
@@ -39,7 +39,8 @@ namespace BinaryClock
 		public void SetColor(string color)
 		{
 			// The hex text is read as a 32-bit AARRGGBB value, so "FFFF0000" is opaque red.
-			this.color = Color.FromArgb(int.Parse(color,System.Globalization.NumberStyles.HexNumber));
+			if(color != null)
+				this.color = Color.FromArgb(int.Parse(color,System.Globalization.NumberStyles.HexNumber));
 		}
 
 		public void SetBackGroung(string backGroud)
@@ -59,7 +60,8 @@ namespace BinaryClock
 		
 		public void SetWidth(string width)
 		{
-			this.width = int.Parse(width);
+			if(width != null)
+				this.width = int.Parse(width);
 		}
 		
 		public int GetWidth()
@@ -83,7 +85,8 @@ namespace BinaryClock
 
 		public void SetFontSize(string fontSize)
 		{
-			this.fontSize =  float.Parse(fontSize);
+			if(fontSize != null)
+				this.fontSize =  float.Parse(fontSize);
 		}
 
 		public float GetFontSize()

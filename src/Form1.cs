@@ -106,7 +106,8 @@ namespace BinaryClock
             //Testing configuration file for valid format
             config.CheckConfig();
 
-            // Status is true only when CheckConfig found a non-zero width and font size.
+            // Status is true only when CheckConfig found a non-zero width and font size, and a
+            // background image name.
             if(!config.Status())
             {
                 MessageBox.Show("Invalid configuration file. Application will be terminated."
@@ -126,9 +127,10 @@ namespace BinaryClock
             // This stays null if the element is missing or the file cannot be read, and callers
             // receive that null.
             string elContent = null;
+            XmlTextReader xmlReader = null;
             try 
             {
-                XmlTextReader xmlReader = new XmlTextReader(configFile);
+                xmlReader = new XmlTextReader(configFile);
                 xmlReader.XmlResolver = null;
                                                               
                 // The whole file is scanned, so if an element appears more than once the last one
@@ -143,7 +145,6 @@ namespace BinaryClock
                         elContent = xmlReader.Value;
                     }
                 }     
-                xmlReader.Close();
             }
             catch(XmlException ex)
             {
@@ -152,6 +153,11 @@ namespace BinaryClock
             catch(FileNotFoundException ex)
             {
                 MessageBox.Show(ex.ToString(),"Error",MessageBoxButtons.OK,MessageBoxIcon.Exclamation,MessageBoxDefaultButton.Button1);  
+            }
+            finally
+            {
+                // Closed here too when Read throws, so the file is not left open.
+                xmlReader.Close();
             }
 
             return elContent;
@@ -246,6 +252,9 @@ namespace BinaryClock
             DrawSecond(myg);
 
             g.DrawImage(image,0,0);
+            myg.Dispose();
+            g.Dispose();
+            image.Dispose();
         }
 
         /// <summary>
