@@ -26,8 +26,7 @@ namespace BinaryClock.Properties
             {
                 if(_resMgr == null)
                 {
-                    ResourceManager temp = new ResourceManager("BinaryClock.Properties.Resources", typeof(Resources).Assembly);
-                    _resMgr = temp;
+                    _resMgr = new ResourceManager("BinaryClock.Properties.Resources", typeof(Resources).Assembly);
                 }
                 return _resMgr;
             }
